@@ -48,6 +48,7 @@ namespace UnityEngine
         {
             foreach (Component c in components) Object.Destroy(c.gameObject);
             components.Clear();
+            started.Clear();
             routines.Clear();
         }
 
