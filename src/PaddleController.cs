@@ -25,7 +25,7 @@ public class PaddleController : MonoBehaviour
     float paddleMaxAcceleration = 50;
 
     bool grabbed;
-    int currentTouchID;
+    int currentTouchID = -256;
 
     void Start()
     {
@@ -71,8 +71,8 @@ public class PaddleController : MonoBehaviour
             }
         }
 
-        // A default Touch has fingerId 0, matching currentTouchID's initial 0, so the bot passes
-        // the finger check in MovePaddle.
+        // A default Touch has fingerId 0, which takes the free paddle (-256) on the bot's first
+        // move, so the bot passes the finger check in MovePaddle.
         MovePaddle(target, new Touch());
     }
 
@@ -113,7 +113,7 @@ public class PaddleController : MonoBehaviour
 
                 MovePaddle(target, touch);
             }
-            else
+            else if (touch.fingerId == currentTouchID)
             {
                 //removido o fingerid da lista de input
                 currentTouchID = -256;

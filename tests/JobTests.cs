@@ -69,9 +69,9 @@ public class JobTests
         Input.touches = new[] { Finger(0, 2, 4) };
         Engine.Step(10);
         AssertAt(0, -6, scene.player.transform.position);
-        Input.touches = new[] { Finger(0, 2, -4) };
+        Input.touches = new[] { Finger(0, 2, 4), Finger(1, 2, -4) };
         Engine.Step();
-        Input.touches = new[] { Finger(0, 2, 4) };
+        Input.touches = new[] { Finger(1, 2, 4) };
         Engine.Step(60);
         AssertAt(2, 0, scene.player.transform.position);
     }
